@@ -108,9 +108,6 @@ public class CameraController : MonoBehaviour {
                 if (Mathf.Abs(wheel) > 0)
                 {
                     float tmpZoom = mainCamera.GetComponent<Camera>().fieldOfView;
-                    // Out-of-range values are pulled back only on a later wheel event, and that
-                    // event does not zoom. So the field of view can overshoot 20..90 by one step:
-                    // wheel 0.1 gives 2 degrees.
                     if (tmpZoom < 20)
                     {
                         mainCamera.GetComponent<Camera>().fieldOfView = 20;
@@ -121,7 +118,7 @@ public class CameraController : MonoBehaviour {
                     }
                     else
                     {
-                        mainCamera.GetComponent<Camera>().fieldOfView -= wheel * 20;
+                        mainCamera.GetComponent<Camera>().fieldOfView = Mathf.Clamp(tmpZoom - wheel * 20, 20, 90);
                     }
                 }
                 break;
@@ -184,7 +181,7 @@ public class CameraController : MonoBehaviour {
                     }
                     else
                     {
-                        mainCamera.GetComponent<Camera>().fieldOfView -= wheel * 20;
+                        mainCamera.GetComponent<Camera>().fieldOfView = Mathf.Clamp(tmpZoom - wheel * 20, 20, 90);
                     }
                 }
                 break;
