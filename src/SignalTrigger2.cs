@@ -85,9 +85,9 @@ public class SignalTrigger2 : MonoBehaviour {
 		}else{
 			//信号青の時ガンとも相性良いが緑タッチ直後もアクション開始できるようナックスのフラグから行動のフラグに変更
 			if(mode == 0 && state == 1){//通常モードの時
-				pede.gameObject.GetComponent<EnemyMove1>().isAction=true;//enemyMove
+				pede.GetComponent<EnemyMove1>().isAction=true;//enemyMove
 			}else{
-				pede.gameObject.GetComponent<EnemyMove1>().isBreaking=false;
+				pede.GetComponent<EnemyMove1>().isBreaking=false;
 			}
 		}
 	}
@@ -102,9 +102,9 @@ public class SignalTrigger2 : MonoBehaviour {
 				pede.GetComponent<EnemyMove1>().isBreaking=true;//enemymove
 			}else{
 				if(mode == 0 && state == 1){//通常モードの時
-					pede.gameObject.GetComponent<EnemyMove1>().isAction=true;//enemyMove
+					pede.GetComponent<EnemyMove1>().isAction=true;//enemyMove
 				}else{
-					pede.gameObject.GetComponent<EnemyMove1>().isBreaking=false;//enemyMove
+					pede.GetComponent<EnemyMove1>().isBreaking=false;//enemyMove
 				}
 			}
 		}

@@ -142,10 +142,6 @@ namespace UnityEngine {
 			Engine.scene.Add(this);
 		}
 
-		public GameObject gameObject {
-			get { return this; }
-		}
-
 		public bool activeSelf { get; private set; } = true;
 
 		public bool activeInHierarchy {
