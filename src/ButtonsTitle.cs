@@ -63,7 +63,7 @@ public class ButtonsTitle : MonoBehaviour {
 				gc.GetComponent<GameController>().SignIn();	
 				buttonSignIn.SetActive(false);
 				welcome.SetActive(true);
-				welcome.GetComponent<Text>().text = "Welcome, " + GameJolt.API.Manager.Instance.CurrentUser.Name.ToString() + " !";
+				welcome.GetComponent<Text>().text = "Welcome, " + GameJolt.API.Manager.Instance.CurrentUser.Name + " !";
 			}
 		});
 	}
